@@ -14,7 +14,7 @@ using iValidator.Core.Rules;
 
 namespace iValidator.Core
 {
-    public class clsUtility
+    public static class clsUtility
     {
         [DllImport("user32")]
         private static extern int LockWindowUpdate(IntPtr hwndLock);
@@ -264,7 +264,7 @@ namespace iValidator.Core
         /// The highest level found wins, but only if reporting for that level is switched on.
         /// Otherwise it falls through to the next lower level. An empty list gives None.
         /// </summary>
-        public static RuleLevelEnum DetermineResult(List<clsResult> results)
+        public static RuleLevelEnum DetermineResult(this List<clsResult> results)
         {
             bool hasError = false;
             bool hasWarn = false;
@@ -306,7 +306,7 @@ namespace iValidator.Core
             }
         }
 
-        public static string EncodeAsHTML(string text)
+        public static string EncodeAsHTML(this string text)
         {
             // Encoding comes first so the inserted <br> tags are not escaped. Dropping CR keeps a
             // CRLF from turning into anything more than one break.

@@ -315,7 +315,7 @@ namespace iValidator.Core.Informatica
                     , infObject.FolderName
                     , infObject.ObjectType.ToString()
                     , infObject.Name
-                    , infObject.ExtendedResult == ExtendedResultEnum.NoIssuesFound ? "No issues found<br>" : infObject.ExtendedResultsAsHTML()
+                    , infObject.ExtendedResult == RuleLevelEnum.None ? "No issues found<br>" : infObject.ExtendedResultsAsHTML()
                     ));
             }
 
@@ -333,7 +333,7 @@ namespace iValidator.Core.Informatica
                             // Comparing by reference works only because the repository, folder and
                             // object collections are cached. If they were rebuilt on each read,
                             // the primary object would be listed a second time here.
-                            if (ifo.ExtendedResult != ExtendedResultEnum.NoIssuesFound && ifo != infObject)
+                            if (ifo.ExtendedResult != RuleLevelEnum.None && ifo != infObject)
                             {
                                 sbReturn.Append(string.Format("<br><table style='width:800px'><tr><th class='h2'>{0} \\ Source \\ {1}</th></tr><tr><td><br>{2}<br></td></tr></table><br>"
                                     , fld.Name
@@ -344,7 +344,7 @@ namespace iValidator.Core.Informatica
                         }
                         foreach (clsInfTarget ifo in fld.Targets.Values)
                         {
-                            if (ifo.ExtendedResult != ExtendedResultEnum.NoIssuesFound && ifo != infObject)
+                            if (ifo.ExtendedResult != RuleLevelEnum.None && ifo != infObject)
                             {
                                 sbReturn.Append(string.Format("<br><table style='width:800px'><tr><th class='h2'>{0} \\ Target \\ {1}</th></tr><tr><td><br>{2}<br></td></tr></table><br>"
                                     , fld.Name
@@ -355,7 +355,7 @@ namespace iValidator.Core.Informatica
                         }
                         foreach (clsInfTransformation ifo in fld.Transformations.Values)
                         {
-                            if (ifo.ExtendedResult != ExtendedResultEnum.NoIssuesFound && ifo != infObject)
+                            if (ifo.ExtendedResult != RuleLevelEnum.None && ifo != infObject)
                             {
                                 sbReturn.Append(string.Format("<br><table style='width:800px'><tr><th class='h2'>{0} \\ Transformation \\ {1}</th></tr><tr><td><br>{2}<br></td></tr></table><br>"
                                     , fld.Name
@@ -369,7 +369,7 @@ namespace iValidator.Core.Informatica
                         // transformation, mapplet, mapping, task, session, workflow.
                         foreach (clsInfMapping ifo in fld.Mappings.Values)
                         {
-                            if (ifo.IsMapplet && ifo.ExtendedResult != ExtendedResultEnum.NoIssuesFound && ifo != infObject)
+                            if (ifo.IsMapplet && ifo.ExtendedResult != RuleLevelEnum.None && ifo != infObject)
                             {
                                 sbReturn.Append(string.Format("<br><table style='width:800px'><tr><th class='h2'>{0} \\ Mapplet \\ {1}</th></tr><tr><td><br>{2}<br></td></tr></table><br>"
                                     , fld.Name
@@ -380,7 +380,7 @@ namespace iValidator.Core.Informatica
                         }
                         foreach (clsInfMapping ifo in fld.Mappings.Values)
                         {
-                            if (!ifo.IsMapplet && ifo.ExtendedResult != ExtendedResultEnum.NoIssuesFound && ifo != infObject)
+                            if (!ifo.IsMapplet && ifo.ExtendedResult != RuleLevelEnum.None && ifo != infObject)
                             {
                                 sbReturn.Append(string.Format("<br><table style='width:800px'><tr><th class='h2'>{0} \\ Mapping \\ {1}</th></tr><tr><td><br>{2}<br></td></tr></table><br>"
                                     , fld.Name
@@ -391,7 +391,7 @@ namespace iValidator.Core.Informatica
                         }
                         foreach (clsInfTask ifo in fld.Tasks.Values)
                         {
-                            if (ifo.ExtendedResult != ExtendedResultEnum.NoIssuesFound && ifo != infObject)
+                            if (ifo.ExtendedResult != RuleLevelEnum.None && ifo != infObject)
                             {
                                 sbReturn.Append(string.Format("<br><table style='width:800px'><tr><th class='h2'>{0} \\ Task \\ {1}</th></tr><tr><td><br>{2}<br></td></tr></table><br>"
                                     , fld.Name
@@ -402,7 +402,7 @@ namespace iValidator.Core.Informatica
                         }
                         foreach (clsInfSession ifo in fld.Sessions.Values)
                         {
-                            if (ifo.ExtendedResult != ExtendedResultEnum.NoIssuesFound && ifo != infObject)
+                            if (ifo.ExtendedResult != RuleLevelEnum.None && ifo != infObject)
                             {
                                 sbReturn.Append(string.Format("<br><table style='width:800px'><tr><th class='h2'>{0} \\ Session \\ {1}</th></tr><tr><td><br>{2}<br></td></tr></table><br>"
                                     , fld.Name
@@ -413,7 +413,7 @@ namespace iValidator.Core.Informatica
                         }
                         foreach (clsInfWorkflow ifo in fld.Workflows.Values)
                         {
-                            if (ifo.ExtendedResult != ExtendedResultEnum.NoIssuesFound && ifo != infObject)
+                            if (ifo.ExtendedResult != RuleLevelEnum.None && ifo != infObject)
                             {
                                 sbReturn.Append(string.Format("<br><table style='width:800px'><tr><th class='h2'>{0} \\ Workflow \\ {1}</th></tr><tr><td><br>{2}<br></td></tr></table><br>"
                                     , fld.Name

@@ -2,9 +2,6 @@ namespace iValidator.Core.Informatica
 {
     #region using
 
-    using iValidator.Core.DBObjects;
-    using iValidator.Core.Logs;
-    using iValidator.Core.Util;
     using System.Collections.Generic;
     using System.Data.SQLite;
     using System.Windows.Forms;

@@ -426,10 +426,10 @@ namespace iValidator.Core.Informatica
                     r.Add(r1);
                 }
 
-                // Only non-reusable instances take in their definition's level. A Log level is
+                // Only non-reusable instances take in their definition's level. A None level is
                 // skipped because it adds nothing to the outcome, so a reusable definition is
                 // judged on its own.
-                if ((!IsReusable) && (AssociatedObject.BaseObject.ExtendedResult != RuleLevelEnum.Log))
+                if ((!IsReusable) && (AssociatedObject.BaseObject.ExtendedResult != RuleLevelEnum.None))
                 {
                     r.Add(new clsResult(AssociatedObject.BaseObject.ExtendedResult, ""));
                 }
@@ -446,7 +446,7 @@ namespace iValidator.Core.Informatica
 
             // Uses the same condition as ExtendedResult, so the HTML shows the child results
             // exactly when they affect the level.
-            if ((!IsReusable) && (AssociatedObject.BaseObject.ExtendedResult != RuleLevelEnum.Log))
+            if ((!IsReusable) && (AssociatedObject.BaseObject.ExtendedResult != RuleLevelEnum.None))
             {
                 sbpResults.Append("<br>");
                 sbpResults.Append(AssociatedObject.BaseObject.ExtendedResultsAsHTML());
