@@ -272,11 +272,9 @@ namespace iValidator.Core
 
             foreach (clsResult result in results)
             {
-                // An Error ends the scan, so no later result is examined.
                 if (result.Level == RuleLevelEnum.Error)
                 {
                     hasError = true;
-                    break;
                 }
                 else if (result.Level == RuleLevelEnum.Warn)
                 {

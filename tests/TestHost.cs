@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Text;
 using System.Windows.Forms;
+using iValidator.Core.Informatica;
 using iValidator.Core.Rules;
 using Xunit;
 
@@ -20,6 +22,22 @@ namespace iValidator.Core.Tests
             clsApp.AppTitle = "iValidator Tests";
             clsAppSettings.Application_DataFolder = Dir;
             clsAppSettings.Initialize();
+            clsApp.Rules3 = new clsRules3(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Rules", "iValidatorRules.xml"));
+        }
+
+        public static string SampleExport
+        {
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample_export.xml"); }
+        }
+
+        /// <summary>
+        /// Loads a one-repository, one-folder export (repository R, folder SALES) around the given
+        /// folder content.
+        /// </summary>
+        public static clsInfFile LoadFolder(string folderXml)
+        {
+            return new clsInfFile(new StringBuilder("<POWERMART CREATION_DATE=\"12/01/2026\"><REPOSITORY NAME=\"R\">" +
+                "<FOLDER NAME=\"SALES\" SHARED=\"NOTSHARED\">" + folderXml + "</FOLDER></REPOSITORY></POWERMART>"));
         }
 
         public static void Init() { }

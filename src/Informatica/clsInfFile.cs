@@ -364,10 +364,9 @@ namespace iValidator.Core.Informatica
                                     ));
                             }
                         }
-                        // Mappings are gone through twice so that every mapplet is listed before
-                        // any ordinary mapping. The sections appear in this order: source, target,
-                        // transformation, mapplet, mapping, task, session, workflow.
-                        foreach (clsInfMapping ifo in fld.Mappings.Values)
+                        // Mapplets are listed before mappings. The sections appear in this order:
+                        // source, target, transformation, mapplet, mapping, task, session, workflow.
+                        foreach (clsInfMapping ifo in fld.Mapplets.Values)
                         {
                             if (ifo.IsMapplet && ifo.ExtendedResult != RuleLevelEnum.None && ifo != infObject)
                             {

@@ -712,7 +712,7 @@ namespace iValidator.Core.Informatica
                         default:
                             // An unrecognised rule name is reported as an error rather than
                             // ignored, so typos in the rule configuration surface.
-                            Results.Add(new clsResult(RuleLevelEnum.Error, string.Format("Unanticipated Custom Rule: {0}", rule)));
+                            Results.Add(new clsResult(RuleLevelEnum.Error, string.Format("Unanticipated Custom Rule: {0}", rule.Name)));
                             break;
                     }
                 }

@@ -370,7 +370,7 @@ namespace iValidator.Core.Informatica
             //-----------------------------------------------
             // Config
             //-----------------------------------------------
-            if (ConfigReference.Config == null)
+            if (ConfigReference.Config.XmlNode == null)
                 Results.Add(new Rules.clsResult(Rules.RuleLevelEnum.Warn, "Error - Session Config NOT Found - Please forward to Chris"));
             else
             {

@@ -408,7 +408,7 @@ namespace iValidator.Core.Informatica
                     else
                     {
                         // show error - we don't know how to apply this rule.
-                        Results.Add(new clsResult(RuleLevelEnum.Error, string.Format("Unanticipated Custom Rule: {0}", customRule)));
+                        Results.Add(new clsResult(RuleLevelEnum.Error, string.Format("Unanticipated Custom Rule: {0}", customRule.Name)));
                     }
                 }
             }
