@@ -1,0 +1,98 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+using Xunit;
+
+namespace iValidator.Core.Tests
+{
+    public class GridTests
+    {
+        public GridTests()
+        {
+            TestHost.Init();
+        }
+
+        private static void WithGrid(Action<clsDataGridView> act)
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("ID", typeof(int));
+            dt.Columns.Add("TEXT");
+            dt.Columns.Add("NOTE");
+            dt.Rows.Add(1, "abcdefghijkl", "x");
+            dt.Rows.Add(22, "line1\nline2", "a<b&c");
+            using (Form frm = new Form())
+            {
+                clsDataGridView grid = new clsDataGridView();
+                frm.Controls.Add(grid);
+                frm.Show();
+                grid.usrLoadDataTable(dt);
+                grid.SelectAll();
+                act(grid);
+            }
+        }
+
+        [Fact]
+        public void FixedWidthTextWrapsWithDividersAndRowNumbers()
+        {
+            WithGrid(grid =>
+            {
+                string expected = string.Join(Environment.NewLine, new[] {
+                    "  +--+-----+-----+",
+                    "  |ID|TEXT |NOTE |",
+                    "  +--+-----+-----+",
+                    "1 |1 |abcde|x    |",
+                    "  |  |fghij|     |",
+                    "  |  |kl   |     |",
+                    "  +--+-----+-----+",
+                    "2 |22|line1|a<b&c|",
+                    "  |  | line|     |",
+                    "  |  |2    |     |",
+                    "  +--+-----+-----+",
+                    "" });
+                Assert.Equal(expected, grid.usrDataTableToString(5, true, true, true).ToString());
+            });
+        }
+
+        [Fact]
+        public void HtmlTable()
+        {
+            WithGrid(grid =>
+            {
+                string th = "<th style='border-style:solid; border-width:1px; background-color:#FFFFCC;'>";
+                string td = "<td style='border-style:solid; border-width: 1px;'>";
+                Assert.Equal("<html><head>\n<body><table cellpadding='2' style='font-family:arial; font-size:8pt; border-style:solid; border-width:1px; border-collapse:collapse;'>\n" +
+                    "<col align='right'><col align='left'><col align='left'>\n" +
+                    "<tr>" + th + "ID</th>" + th + "TEXT</th>" + th + "NOTE</th></tr>\n" +
+                    "<tr>" + td + "1</td>" + td + "abcdefghijkl</td>" + td + "x</td></tr>\n" +
+                    "<tr>" + td + "22</td>" + td + "line1<br>line2</td>" + td + "a&lt;b&amp;c</td></tr>\n" +
+                    "</table></body></html>", grid.usrDataTableToHTML(true, 8).ToString());
+
+                string styled = grid.usrDataTableToHTML(false, 10).ToString();
+                Assert.Contains("<style type='text/css'>\n<!--\ntable {font-family:arial; font-size:10pt;", styled);
+                Assert.Contains("<col align='right'><col align='left'><col align='left'>\n<tr><th>ID</th><th>TEXT</th><th>NOTE</th></tr>", styled);
+                Assert.Contains(">line1<br>line2</td>", styled);
+            });
+        }
+
+        [Fact]
+        public void CopyAndZoom()
+        {
+            WithGrid(grid =>
+            {
+                grid.usrCopySelectionToClipboard();
+                Assert.Equal("1\tabcdefghijkl\tx\r\n22\t\"line1\nline2\"\ta<b&c\r\n", Clipboard.GetText());
+
+                string zoomed = null;
+                grid.ClearSelection();
+                grid[1, 1].Selected = true;
+                TestHost.OnDialog<frmZoom>(f =>
+                {
+                    zoomed = TestHost.Find<RichTextBox>(f, "rtbText").Text;
+                    TestHost.Find<Button>(f, "btnClose").PerformClick();
+                });
+                grid.usrShowZoom();
+                Assert.Equal("line1\nline2", zoomed);
+            });
+        }
+    }
+}
