@@ -43,16 +43,17 @@ namespace iValidator.Core.Tests
         public static void Init() { }
 
         /// <summary>
-        /// Runs act on the next dialog of type T once it shows, from the message loop that shows it.
+        /// Runs act on the next dialog of type T once it shows (and is ready), from the message
+        /// loop that shows it.
         /// </summary>
-        public static void OnDialog<T>(Action<T> act) where T : Form
+        public static void OnDialog<T>(Action<T> act, Func<T, bool> ready = null) where T : Form
         {
             EventHandler h = null;
             h = (s, e) =>
             {
                 foreach (Form f in Application.OpenForms)
                 {
-                    if (f is T && f.Visible)
+                    if (f is T && f.Visible && (ready == null || ready((T)f)))
                     {
                         Application.Idle -= h;
                         act((T)f);
