@@ -1,4 +1,3 @@
-using System.Data;
 using System.Windows.Forms;
 using Xunit;
 
@@ -39,20 +38,8 @@ namespace iValidator.Core.Tests
         public void CopySpecialCopiesFixedWidthAndSavesOptions()
         {
             clsAppSettings.Application_CopySpecialFormat = "HTML";
-            DataTable dt = new DataTable();
-            dt.Columns.Add("NAME");
-            dt.Columns.Add("VALUE");
-            dt.Rows.Add("alpha", "1");
-            dt.Rows.Add("beta gamma", "22");
-
-            using (Form frm = new Form())
+            TestHost.WithGrid(grid =>
             {
-                clsDataGridView grid = new clsDataGridView();
-                frm.Controls.Add(grid);
-                frm.Show();
-                grid.usrLoadDataTable(dt);
-                grid.SelectAll();
-
                 TestHost.OnDialog<frmCopySpecial>(f =>
                 {
                     TestHost.Find<RadioButton>(f, "rbFixedWidth").Checked = true;
@@ -65,8 +52,8 @@ namespace iValidator.Core.Tests
                 grid.usrShowCopySpecial();
 
                 Assert.Equal(grid.usrDataTableToString(0, true, false, false).ToString(), Clipboard.GetText());
-                Assert.Contains("|beta gamma|", Clipboard.GetText());
-            }
+                Assert.Contains("|abcdefghijkl|", Clipboard.GetText());
+            });
             Assert.NotEqual("HTML", clsAppSettings.Application_CopySpecialFormat);
             Assert.True(clsAppSettings.Application_CopySpecialFixedWidthIsColumnDividers);
             Assert.False(clsAppSettings.Application_CopySpecialFixedWidthIsWrapColumnText);

@@ -12,29 +12,10 @@ namespace iValidator.Core.Tests
             TestHost.Init();
         }
 
-        private static void WithGrid(Action<clsDataGridView> act)
-        {
-            DataTable dt = new DataTable();
-            dt.Columns.Add("ID", typeof(int));
-            dt.Columns.Add("TEXT");
-            dt.Columns.Add("NOTE");
-            dt.Rows.Add(1, "abcdefghijkl", "x");
-            dt.Rows.Add(22, "line1\nline2", "a<b&c");
-            using (Form frm = new Form())
-            {
-                clsDataGridView grid = new clsDataGridView();
-                frm.Controls.Add(grid);
-                frm.Show();
-                grid.usrLoadDataTable(dt);
-                grid.SelectAll();
-                act(grid);
-            }
-        }
-
         [Fact]
         public void FixedWidthTextWrapsWithDividersAndRowNumbers()
         {
-            WithGrid(grid =>
+            TestHost.WithGrid(grid =>
             {
                 string expected = string.Join(Environment.NewLine, new[] {
                     "  +--+-----+-----+",
@@ -56,7 +37,7 @@ namespace iValidator.Core.Tests
         [Fact]
         public void HtmlTable()
         {
-            WithGrid(grid =>
+            TestHost.WithGrid(grid =>
             {
                 string th = "<th style='border-style:solid; border-width:1px; background-color:#FFFFCC;'>";
                 string td = "<td style='border-style:solid; border-width: 1px;'>";
@@ -77,7 +58,7 @@ namespace iValidator.Core.Tests
         [Fact]
         public void CopyAndZoom()
         {
-            WithGrid(grid =>
+            TestHost.WithGrid(grid =>
             {
                 grid.usrCopySelectionToClipboard();
                 Assert.Equal("1\tabcdefghijkl\tx\r\n22\t\"line1\nline2\"\ta<b&c\r\n", Clipboard.GetText());

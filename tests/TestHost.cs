@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -41,6 +42,28 @@ namespace iValidator.Core.Tests
         }
 
         public static void Init() { }
+
+        /// <summary>
+        /// Runs act on a clsDataGridView, shown on a form, holding a small table with all its cells selected.
+        /// </summary>
+        public static void WithGrid(Action<clsDataGridView> act)
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("ID", typeof(int));
+            dt.Columns.Add("TEXT");
+            dt.Columns.Add("NOTE");
+            dt.Rows.Add(1, "abcdefghijkl", "x");
+            dt.Rows.Add(22, "line1\nline2", "a<b&c");
+            using (Form frm = new Form())
+            {
+                clsDataGridView grid = new clsDataGridView();
+                frm.Controls.Add(grid);
+                frm.Show();
+                grid.usrLoadDataTable(dt);
+                grid.SelectAll();
+                act(grid);
+            }
+        }
 
         /// <summary>
         /// Runs act on the next dialog of type T once it shows (and is ready), from the message
