@@ -55,6 +55,22 @@ namespace iValidator.Core.Tests
         }
 
         [Fact]
+        public void ShortcutToUnionTransformation()
+        {
+            clsInfFile file = new clsInfFile(new System.Text.StringBuilder("<POWERMART CREATION_DATE=\"12/01/2026\"><REPOSITORY NAME=\"REP_DEV\">" +
+                "<FOLDER NAME=\"SHARED_OBJ\" SHARED=\"SHARED\"><TRANSFORMATION NAME=\"un_Shared\" TEMPLATENAME=\"Union Transformation\" TYPE=\"Custom Transformation\" REUSABLE=\"YES\" DESCRIPTION=\"\"/></FOLDER>" +
+                "<FOLDER NAME=\"SALES\" SHARED=\"NOTSHARED\"><SHORTCUT COMMENTS=\"\" FOLDERNAME=\"SHARED_OBJ\" NAME=\"Shortcut_to_un_Shared\" OBJECTSUBTYPE=\"Custom Transformation\" " +
+                "OBJECTTYPE=\"TRANSFORMATION\" REFERENCETYPE=\"LOCAL\" REFOBJECTNAME=\"un_Shared\" REPOSITORYNAME=\"REP_DEV\" VERSIONNUMBER=\"1\"/>" +
+                "<WORKFLOW NAME=\"wf\" ISVALID=\"YES\" SERVERNAME=\"IS\"/></FOLDER></REPOSITORY></POWERMART>"));
+            clsTreeNodeObject fileNode = new clsTreeNodeObject(file, true);
+            TestHost.ExpandAll(fileNode);
+
+            TreeNode folder = fileNode.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "SALES");
+            Assert.Equal(new[] { "transformations", "workflows" }, folder.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.StartsWith("IconInformaticaTransUnionShortcut", folder.Nodes[0].Nodes[0].ImageKey);
+        }
+
+        [Fact]
         public void BuildDetail()
         {
             clsInfFile file = new clsInfFile(TestHost.SampleExport);

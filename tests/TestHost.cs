@@ -44,6 +44,22 @@ namespace iValidator.Core.Tests
         public static void Init() { }
 
         /// <summary>
+        /// Populates a node and every node below it, as a host does when each is expanded.
+        /// </summary>
+        public static void ExpandAll(TreeNode node)
+        {
+            if (node is clsTreeNodeObject && node.Nodes.Count == 1 && node.Nodes[0].Text == "")
+            {
+                node.Nodes.Clear();
+                ((clsTreeNodeObject)node).Populate();
+            }
+            foreach (TreeNode child in node.Nodes)
+            {
+                ExpandAll(child);
+            }
+        }
+
+        /// <summary>
         /// Runs act on a clsDataGridView, shown on a form, holding a small table with all its cells selected.
         /// </summary>
         public static void WithGrid(Action<clsDataGridView> act)

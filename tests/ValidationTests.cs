@@ -207,6 +207,27 @@ namespace iValidator.Core.Tests
         }
 
         [Fact]
+        public void WorkletInstanceInWorkflow()
+        {
+            clsInfFile file = TestHost.LoadFolder(
+                "<WORKFLOW NAME='wf_sales' ISVALID='YES' SERVERNAME='IS'>" +
+                "<WORKLET DESCRIPTION='' ISVALID='YES' NAME='wklt_local' REUSABLE='NO' VERSIONNUMBER='1'>" +
+                "<TASK DESCRIPTION='' NAME='Start' REUSABLE='NO' TYPE='Start' VERSIONNUMBER='1'/>" +
+                "<TASKINSTANCE DESCRIPTION='' ISENABLED='YES' NAME='Start' REUSABLE='NO' TASKNAME='Start' TASKTYPE='Start'/></WORKLET>" +
+                "<TASKINSTANCE DESCRIPTION='' ISENABLED='YES' NAME='wklt_local' REUSABLE='NO' TASKNAME='wklt_local' TASKTYPE='Worklet'/></WORKFLOW>");
+
+            Assert.Equal(RuleLevelEnum.None, file.PrimaryObject.ExtendedResult);
+            Assert.Contains("SALES \\ Workflow \\ wf_sales", file.ExtendedResultsAsHTML());
+            clsInfTaskInstance worklet = ((clsInfWorkflow)file.PrimaryObject).TaskInstances.Single(t => t.Name == "wklt_local");
+            Assert.Equal("", worklet.ObjectSummaryAsHTML);
+            Assert.StartsWith("Task Instance Name: wklt_local", worklet.ObjectSummary);
+
+            clsTreeNodeObject fileNode = new clsTreeNodeObject(file, true);
+            TestHost.ExpandAll(fileNode);
+            Assert.Equal("wklt_local", fileNode.Nodes[0].Nodes[0].Nodes[0].Nodes[0].Nodes[0].Text);
+        }
+
+        [Fact]
         public void IsInformaticaExportFile()
         {
             Assert.True(clsUtility.IsInformaticaExportFile(TestHost.SampleExport));

@@ -90,8 +90,8 @@ namespace iValidator.Core.Informatica
         {
             get
             {
-                // Cached only once resolved; when no match is found it stays null, and the lookup
-                // runs again on every read.
+                // Cached only once resolved; when no match is found (for example a worklet, which
+                // is not read) it stays null, and the lookup runs again on every read.
                 if (_associatedObject == null)
                 {
                     // Case-sensitive: only the exact text "Session" takes the session branch,
@@ -238,8 +238,8 @@ namespace iValidator.Core.Informatica
                     sbp.Append("<hr>");
                 }
 
-                // Throws a NullReferenceException when AssociatedObject could not be resolved.
-                sbp.Append(this.AssociatedObject.ObjectSummaryAsHTML);
+                // An unresolved AssociatedObject adds nothing.
+                if (this.AssociatedObject != null) sbp.Append(this.AssociatedObject.ObjectSummaryAsHTML);
 
                 return sbp.ToString();
             }
@@ -323,9 +323,8 @@ namespace iValidator.Core.Informatica
                     }
                 }
 
-                // Ends with the summary of the referenced definition. This needs AssociatedObject
-                // to be resolved, or it throws.
-                sbpSummary.Append(AssociatedObject.BaseObject.ObjectSummary);
+                // Ends with the summary of the referenced definition, when it was resolved.
+                if (AssociatedObject != null) sbpSummary.Append(AssociatedObject.BaseObject.ObjectSummary);
 
                 return sbpSummary.ToString();
             }
@@ -428,8 +427,8 @@ namespace iValidator.Core.Informatica
 
                 // Only non-reusable instances take in their definition's level. A None level is
                 // skipped because it adds nothing to the outcome, so a reusable definition is
-                // judged on its own.
-                if ((!IsReusable) && (AssociatedObject.BaseObject.ExtendedResult != RuleLevelEnum.None))
+                // judged on its own. An unresolved definition adds nothing.
+                if ((!IsReusable) && (AssociatedObject != null) && (AssociatedObject.BaseObject.ExtendedResult != RuleLevelEnum.None))
                 {
                     r.Add(new clsResult(AssociatedObject.BaseObject.ExtendedResult, ""));
                 }
@@ -446,7 +445,7 @@ namespace iValidator.Core.Informatica
 
             // Uses the same condition as ExtendedResult, so the HTML shows the child results
             // exactly when they affect the level.
-            if ((!IsReusable) && (AssociatedObject.BaseObject.ExtendedResult != RuleLevelEnum.None))
+            if ((!IsReusable) && (AssociatedObject != null) && (AssociatedObject.BaseObject.ExtendedResult != RuleLevelEnum.None))
             {
                 sbpResults.Append("<br>");
                 sbpResults.Append(AssociatedObject.BaseObject.ExtendedResultsAsHTML());

@@ -41,7 +41,9 @@ namespace iValidator.Core.Informatica
             get
             {
                 // Makes custom transformations such as "Union Transformation" match rules and
-                // summaries by template name, as if they were standard types.
+                // summaries by template name, as if they were standard types. A shortcut has no
+                // TYPE of its own, so it takes the type of what it points to.
+                if (IsShortCut) return ((clsInfTransformation)BaseObject).Type2;
                 if (Type.Equals("Custom Transformation")) return TemplateName;
                 return Type;
             }
