@@ -65,7 +65,7 @@ namespace iValidator.Core.Tests
             clsTreeNodeObject fileNode = new clsTreeNodeObject(file, true);
             TestHost.ExpandAll(fileNode);
 
-            TreeNode folder = fileNode.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "SALES");
+            TreeNode folder = Child(Child(fileNode, "REP_DEV"), "SALES");
             Assert.Equal(new[] { "transformations", "workflows" }, folder.Nodes.Cast<TreeNode>().Select(n => n.Text));
             Assert.StartsWith("IconInformaticaTransUnionShortcut", folder.Nodes[0].Nodes[0].ImageKey);
         }
