@@ -191,12 +191,6 @@ namespace iValidator.Core
             {
                 return base.PreProcessMessage(ref msg);
             }
-            // In full-row mode no shortcut is trapped, Control+C included. Every key goes to the
-            // base handling.
-            if (usrIsFullRowSelectModeOnly)
-            {
-                return base.PreProcessMessage(ref msg);
-            }
             // The modifier state comes from Control.ModifierKeys rather than from this key value.
             System.Windows.Forms.Keys keyPressed = (System.Windows.Forms.Keys)msg.WParam.ToInt32();
             bool shiftPressed = (System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Shift) == System.Windows.Forms.Keys.Shift;
@@ -204,7 +198,7 @@ namespace iValidator.Core
 
             // Column selection needs a column-selecting mode, so the mode is switched before the
             // current cell's column is marked selected.
-            if (shiftPressed && keyPressed == System.Windows.Forms.Keys.Space)
+            if (!usrIsFullRowSelectModeOnly && shiftPressed && keyPressed == System.Windows.Forms.Keys.Space)
             {
                 if (this.SelectionMode != DataGridViewSelectionMode.ColumnHeaderSelect)
                 {
@@ -214,7 +208,7 @@ namespace iValidator.Core
                 return true;
             }
 
-            if (controlPressed && keyPressed == System.Windows.Forms.Keys.Space)
+            if (!usrIsFullRowSelectModeOnly && controlPressed && keyPressed == System.Windows.Forms.Keys.Space)
             {
                 // Row selection needs a row-selecting mode, so the mode is switched before the
                 // current cell's row is marked selected.
@@ -437,12 +431,11 @@ namespace iValidator.Core
                     }
                 }
                 htmlSB.Append("<html><head>\n");
-                // With embedded styles every element carries inline style attributes and the font
-                // size stays fixed at 8pt. fontSize is used only in the style-block branch.
+                // With embedded styles every element carries inline style attributes.
                 if (blnIsEmbedHtmlStyles)
                 {
                     //No <style> head
-                    htmlSB.Append("<body><table cellpadding='2' style='font-family:arial; font-size:8pt; border-style:solid; border-width:1px; border-collapse:collapse;'>\n");
+                    htmlSB.Append("<body><table cellpadding='2' style='font-family:arial; font-size:" + fontSize.ToString() + "pt; border-style:solid; border-width:1px; border-collapse:collapse;'>\n");
                 }
                 else
                 {

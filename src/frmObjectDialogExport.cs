@@ -348,7 +348,7 @@ namespace iValidator.Core
                         // are only used when a branch matched.
                         exportObjectType  = string.Empty;
                         // Type names must match exactly and are case-sensitive. Only the
-                        // transformation check matches by prefix.
+                        // transformation and task checks match by prefix.
                         if (i.ObjectType.Equals("source"))
                         {
                             exportObjectType    = "source";
@@ -408,6 +408,14 @@ namespace iValidator.Core
                             exportObjectType    = "workflow";
                             exportArgumentType  = string.Empty;
                             exportPath          = string.Format("{0}\\{1}\\Workflows", exportFile, i.ObjectFolder);
+                            i.ExportFile        = string.Format("{0}\\{1}.xml", exportPath, i.ObjectName);
+                        }
+                        else if (i.ObjectType.StartsWith("task"))
+                        {
+                            exportObjectType    = "task";
+                            exportArgumentType  = string.Format("-t \"{0}\"",
+                                                                i.ObjectType.Substring(i.ObjectType.IndexOf('.') + 1).Replace(" ", "_"));
+                            exportPath          = string.Format("{0}\\{1}\\Tasks", exportFile, i.ObjectFolder);
                             i.ExportFile        = string.Format("{0}\\{1}.xml", exportPath, i.ObjectName);
                         }
 

@@ -50,6 +50,7 @@ namespace iValidator.Core.Tests
             clsExportInfo info = new clsExportInfo();
             info.Items.Add(new clsExportItem("SALES", "mapping", "m_load_customers"));
             info.Items.Add(new clsExportItem("SALES", "source", "SRC_DB.CUSTOMERS"));
+            info.Items.Add(new clsExportItem("SALES", "task.Command", "cmd_archive_customers"));
             string errors;
 
             Assert.Equal(DialogResult.OK, Export(info, "REP_DEV", out errors));
@@ -64,6 +65,8 @@ namespace iValidator.Core.Tests
             clsInfFolder source = new clsInfFile(info.Items[1].ExportFile).Repositories["REP_DEV"].Folders["SALES"];
             Assert.Equal(new[] { "SRC_DB.CUSTOMERS" }, source.Sources.Keys);
             Assert.Empty(source.Mappings);
+            Assert.Equal(Path.Combine(_exportPath, "REP_DEV", "SALES", "Tasks", "cmd_archive_customers.xml"), info.Items[2].ExportFile.Replace('\\', '/'));
+            Assert.Equal("Command", new clsInfFile(info.Items[2].ExportFile).Repositories["REP_DEV"].Folders["SALES"].Tasks.Values.Single().Type);
         }
 
         [Fact]

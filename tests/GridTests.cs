@@ -41,12 +41,12 @@ namespace iValidator.Core.Tests
             {
                 string th = "<th style='border-style:solid; border-width:1px; background-color:#FFFFCC;'>";
                 string td = "<td style='border-style:solid; border-width: 1px;'>";
-                Assert.Equal("<html><head>\n<body><table cellpadding='2' style='font-family:arial; font-size:8pt; border-style:solid; border-width:1px; border-collapse:collapse;'>\n" +
+                Assert.Equal("<html><head>\n<body><table cellpadding='2' style='font-family:arial; font-size:9pt; border-style:solid; border-width:1px; border-collapse:collapse;'>\n" +
                     "<col align='right'><col align='left'><col align='left'>\n" +
                     "<tr>" + th + "ID</th>" + th + "TEXT</th>" + th + "NOTE</th></tr>\n" +
                     "<tr>" + td + "1</td>" + td + "abcdefghijkl</td>" + td + "x</td></tr>\n" +
                     "<tr>" + td + "22</td>" + td + "line1<br>line2</td>" + td + "a&lt;b&amp;c</td></tr>\n" +
-                    "</table></body></html>", grid.usrDataTableToHTML(true, 8).ToString());
+                    "</table></body></html>", grid.usrDataTableToHTML(true, 9).ToString());
 
                 string styled = grid.usrDataTableToHTML(false, 10).ToString();
                 Assert.Contains("<style type='text/css'>\n<!--\ntable {font-family:arial; font-size:10pt;", styled);

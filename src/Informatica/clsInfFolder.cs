@@ -218,9 +218,12 @@ namespace iValidator.Core.Informatica
                 if (_mappings == null)
                 {
                     _mappings = new Dictionary<string, clsInfMapping>();
-                    // Only MAPPING elements are read; mapping shortcuts are not included, unlike
-                    // sources, targets, transformations and mapplets.
                     foreach (XmlNode xnd in XmlNode.SelectNodes("MAPPING"))
+                    {
+                        clsInfMapping e = new clsInfMapping(xnd, this);
+                        _mappings.Add(e.Key, e);
+                    }
+                    foreach (XmlNode xnd in XmlNode.SelectNodes("SHORTCUT[@OBJECTTYPE='MAPPING']"))
                     {
                         clsInfMapping e = new clsInfMapping(xnd, this);
                         _mappings.Add(e.Key, e);

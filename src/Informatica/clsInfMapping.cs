@@ -416,11 +416,11 @@ namespace iValidator.Core.Informatica
                         sb.Append(string.Format("{0}<br><br>\n", clsUtility.EncodeAsHTML(this.Description)));
                 }
 
-                // Returns early for a mapping, which drops the shortcut header built above; only
-                // mapplets keep that header and gain a folder-qualified name line.
-                if (!IsMapplet) return base.ObjectSummaryAsHTML;
+                // Returns early for a mapping that is not a shortcut; mapplets and mapping
+                // shortcuts keep the header above and gain a folder-qualified name line.
+                if (!IsMapplet && !IsShortCut) return base.ObjectSummaryAsHTML;
 
-                // The cast holds because a mapplet shortcut resolves to another clsInfMapping.
+                // The cast holds because a mapping or mapplet shortcut resolves to another clsInfMapping.
                 clsInfMapping mpp = (clsInfMapping)BaseObject;
 
                 sb.Append(string.Format("<strong>{0}.{1}</strong><br><br>\n", clsUtility.EncodeAsHTML(mpp.Parent.Name), clsUtility.EncodeAsHTML(mpp.Name)));

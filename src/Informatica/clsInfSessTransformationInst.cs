@@ -54,15 +54,14 @@ namespace iValidator.Core.Informatica
         }
 
         /// <summary>
-        /// An instance counts as an override when it has any ATTRIBUTE other than only connection
-        /// details. The "CONNECTION INFORMATION" key match is case-sensitive and depends on how
-        /// property keys are formed.
+        /// An instance counts as an override when it has at least one ATTRIBUTE other than
+        /// Connection Information.
         /// </summary>
         public bool IsPropertyOverride
         {
             get
             {
-                return (Properties.Count > 0 && !Properties.ContainsKey("CONNECTION INFORMATION"));
+                return Properties.Count > (Properties.ContainsKey("CONNECTION INFORMATION") ? 1 : 0);
             }
         }
 

@@ -463,9 +463,7 @@ namespace iValidator.Core.Informatica
                     sbpStuff.Append("<table><tr><th>router groups</th><th>&nbsp;</th></tr>\n");
                     foreach (clsInfTransformationGroup group in tBase.TransformGroups.Values)
                     {
-                        // Unlike ObjectSummary, groups here are filtered by name ("INPUT" and
-                        // "DEFAULT"), not by group type.
-                        if ((!group.Name.Equals("INPUT")) && (!group.Name.Equals("DEFAULT")))
+                        if (!group.Type.Equals("INPUT") && !group.Type.Equals("OUTPUT/DEFAULT"))
                         {
                             sbpStuff.Append(string.Format("<tr><td>{0}</td><td>{1}</td></tr>\n", clsUtility.EncodeAsHTML(group.Name), clsUtility.EncodeAsHTML(group.Expression)));
                         }
