@@ -198,7 +198,7 @@ namespace iValidator.Core
 
             // Column selection needs a column-selecting mode, so the mode is switched before the
             // current cell's column is marked selected.
-            if (!usrIsFullRowSelectModeOnly && shiftPressed && keyPressed == System.Windows.Forms.Keys.Space)
+            if (!usrIsFullRowSelectModeOnly && this.CurrentCell != null && shiftPressed && keyPressed == System.Windows.Forms.Keys.Space)
             {
                 if (this.SelectionMode != DataGridViewSelectionMode.ColumnHeaderSelect)
                 {
@@ -208,7 +208,7 @@ namespace iValidator.Core
                 return true;
             }
 
-            if (!usrIsFullRowSelectModeOnly && controlPressed && keyPressed == System.Windows.Forms.Keys.Space)
+            if (!usrIsFullRowSelectModeOnly && this.CurrentCell != null && controlPressed && keyPressed == System.Windows.Forms.Keys.Space)
             {
                 // Row selection needs a row-selecting mode, so the mode is switched before the
                 // current cell's row is marked selected.
@@ -435,14 +435,14 @@ namespace iValidator.Core
                 if (blnIsEmbedHtmlStyles)
                 {
                     //No <style> head
-                    htmlSB.Append("<body><table cellpadding='2' style='font-family:arial; font-size:" + fontSize.ToString() + "pt; border-style:solid; border-width:1px; border-collapse:collapse;'>\n");
+                    htmlSB.Append("<body><table cellpadding='2' style='font-family:arial; font-size:" + fontSize.ToString(System.Globalization.CultureInfo.InvariantCulture) + "pt; border-style:solid; border-width:1px; border-collapse:collapse;'>\n");
                 }
                 else
                 {
                     //Generate <style>
                     htmlSB.Append("<style type='text/css'>\n");
                     htmlSB.Append("<!--\n");
-                    htmlSB.Append("table {font-family:arial; font-size:" + fontSize.ToString() + "pt; border-style:solid; border-width:1px; border-collapse:collapse;}\n");
+                    htmlSB.Append("table {font-family:arial; font-size:" + fontSize.ToString(System.Globalization.CultureInfo.InvariantCulture) + "pt; border-style:solid; border-width:1px; border-collapse:collapse;}\n");
                     htmlSB.Append("td {border-style:solid; border-width: 1px;}\n");
                     htmlSB.Append("th {border-style:solid; border-width:1px; background-color:#FFFFCC;}\n");
                     htmlSB.Append("-->\n");
@@ -990,8 +990,12 @@ namespace iValidator.Core
                 this.SelectionMode = DataGridViewSelectionMode.ColumnHeaderSelect;
             }
             Columns[e.ColumnIndex].Selected = true;
-            // Moves the current cell into the clicked column while keeping its row.
-            CurrentCell = this[e.ColumnIndex, CurrentCell.RowIndex];
+            // Moves the current cell into the clicked column while keeping its row; a table with
+            // no rows has no current cell to move.
+            if (CurrentCell != null)
+            {
+                CurrentCell = this[e.ColumnIndex, CurrentCell.RowIndex];
+            }
 
         }
 

@@ -435,6 +435,9 @@ namespace iValidator.Core
             }
             catch (Exception xcp)
             {
+                // The previous folder's rows must not stay under the new folder's label.
+                _dgvDetail.DataSource = null;
+                lblDetailSelectedFolder.Text = string.Empty;
                 MessageBox.Show(this, xcp.Message, "Error Retrieving Folder Detail");
             }
             finally

@@ -101,6 +101,7 @@ namespace iValidator.Core.Tests
                 "<GROUP NAME='DEFAULT1' TYPE='OUTPUT/DEFAULT' EXPRESSION=''/></TRANSFORMATION>").Repositories["R"].Folders["SALES"].Transformations["RTR"];
             Assert.Equal("<table><tr><th>router groups</th><th>&nbsp;</th></tr>\n<tr><td>BIG</td><td>AMOUNT &gt; 100</td></tr>\n</table>\n<br>\n",
                          router.ObjectSummaryPropertiesAsHTML);
+            Assert.Equal("AMOUNT > 100", router.TransformGroups.Values.Single(g => g.Name == "BIG").ExpressionDisplay(2));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -73,6 +74,12 @@ namespace iValidator.Core.Tests
                 });
                 grid.usrShowZoom();
                 Assert.Equal("line1\nline2", zoomed);
+
+                // A header click on a table with columns and no rows selects the column.
+                grid.usrLoadDataTable(((DataTable)grid.DataSource).Clone());
+                typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid,
+                    new object[] { new DataGridViewCellMouseEventArgs(1, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
+                Assert.True(grid.Columns[1].Selected);
             });
         }
     }

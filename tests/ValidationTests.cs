@@ -93,6 +93,7 @@ namespace iValidator.Core.Tests
             clsAttributeRule macroValue = Rule("path='@V' value='^{{@W}}$' level='info' msg='V is not W'");
             Assert.Empty(macroValue.ApplyRule("test", Node("<E V='x' W='x'/>")));
             Assert.Equal("V is not W", macroValue.ApplyRule("test", Node("<E V='x' W='y'/>")).Single().Result);
+            Assert.Equal("V is not W", macroValue.ApplyRule("test", Node("<E V='aXb' W='a.b'/>")).Single().Result);
 
             List<clsResult> broken = macroValue.ApplyRule("test", Node("<E V='x'/>"));
             Assert.Equal(RuleLevelEnum.Error, broken.Single().Level);
@@ -201,8 +202,9 @@ namespace iValidator.Core.Tests
         [Fact]
         public void MappletWithErrorIsASecondaryObject()
         {
-            string html = TestHost.LoadFolder("<MAPPLET NAME='mplt_bad' ISVALID='NO'/><WORKFLOW NAME='wf' ISVALID='YES' SERVERNAME='IS'/>").ExtendedResultsAsHTML();
-            Assert.Contains("SALES \\ Mapplet \\ mplt_bad", html);
+            string html = TestHost.LoadFolder("<MAPPLET NAME='mplt_&lt;b&gt;bad' ISVALID='NO'/><WORKFLOW NAME='wf_&lt;i&gt;' ISVALID='YES' SERVERNAME='IS'/>").ExtendedResultsAsHTML();
+            Assert.Contains("SALES \\ Workflow \\ wf_&lt;i&gt;", html);
+            Assert.Contains("SALES \\ Mapplet \\ mplt_&lt;b&gt;bad", html);
             Assert.Contains("Mapplet is not valid", html);
         }
 

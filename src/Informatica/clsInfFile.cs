@@ -309,12 +309,11 @@ namespace iValidator.Core.Informatica
             else
             {
                 // The object's own ExtendedResultsAsHTML is called only when it has issues;
-                // otherwise a fixed "No issues found" message stands in. Folder and object names
-                // are not HTML-encoded here.
+                // otherwise a fixed "No issues found" message stands in.
                 sbReturn.Append(string.Format("<br><table style='width:800px'><tr><th class='h1'>{0} \\ {1} \\ {2}</th></tr><tr><td><br>{3}<br></td></tr></table><br>"
-                    , infObject.FolderName
+                    , clsUtility.EncodeAsHTML(infObject.FolderName)
                     , infObject.ObjectType.ToString()
-                    , infObject.Name
+                    , clsUtility.EncodeAsHTML(infObject.Name)
                     , infObject.ExtendedResult == RuleLevelEnum.None ? "No issues found<br>" : infObject.ExtendedResultsAsHTML()
                     ));
             }
@@ -336,8 +335,8 @@ namespace iValidator.Core.Informatica
                             if (ifo.ExtendedResult != RuleLevelEnum.None && ifo != infObject)
                             {
                                 sbReturn.Append(string.Format("<br><table style='width:800px'><tr><th class='h2'>{0} \\ Source \\ {1}</th></tr><tr><td><br>{2}<br></td></tr></table><br>"
-                                    , fld.Name
-                                    , ifo.Name
+                                    , clsUtility.EncodeAsHTML(fld.Name)
+                                    , clsUtility.EncodeAsHTML(ifo.Name)
                                     , ifo.ExtendedResultsAsHTML()
                                     ));
                             }
@@ -347,8 +346,8 @@ namespace iValidator.Core.Informatica
                             if (ifo.ExtendedResult != RuleLevelEnum.None && ifo != infObject)
                             {
                                 sbReturn.Append(string.Format("<br><table style='width:800px'><tr><th class='h2'>{0} \\ Target \\ {1}</th></tr><tr><td><br>{2}<br></td></tr></table><br>"
-                                    , fld.Name
-                                    , ifo.Name
+                                    , clsUtility.EncodeAsHTML(fld.Name)
+                                    , clsUtility.EncodeAsHTML(ifo.Name)
                                     , ifo.ExtendedResultsAsHTML()
                                     ));
                             }
@@ -358,8 +357,8 @@ namespace iValidator.Core.Informatica
                             if (ifo.ExtendedResult != RuleLevelEnum.None && ifo != infObject)
                             {
                                 sbReturn.Append(string.Format("<br><table style='width:800px'><tr><th class='h2'>{0} \\ Transformation \\ {1}</th></tr><tr><td><br>{2}<br></td></tr></table><br>"
-                                    , fld.Name
-                                    , ifo.Name
+                                    , clsUtility.EncodeAsHTML(fld.Name)
+                                    , clsUtility.EncodeAsHTML(ifo.Name)
                                     , ifo.ExtendedResultsAsHTML()
                                     ));
                             }
@@ -371,8 +370,8 @@ namespace iValidator.Core.Informatica
                             if (ifo.IsMapplet && ifo.ExtendedResult != RuleLevelEnum.None && ifo != infObject)
                             {
                                 sbReturn.Append(string.Format("<br><table style='width:800px'><tr><th class='h2'>{0} \\ Mapplet \\ {1}</th></tr><tr><td><br>{2}<br></td></tr></table><br>"
-                                    , fld.Name
-                                    , ifo.Name
+                                    , clsUtility.EncodeAsHTML(fld.Name)
+                                    , clsUtility.EncodeAsHTML(ifo.Name)
                                     , ifo.ExtendedResultsAsHTML()
                                     ));
                             }
@@ -382,8 +381,8 @@ namespace iValidator.Core.Informatica
                             if (!ifo.IsMapplet && ifo.ExtendedResult != RuleLevelEnum.None && ifo != infObject)
                             {
                                 sbReturn.Append(string.Format("<br><table style='width:800px'><tr><th class='h2'>{0} \\ Mapping \\ {1}</th></tr><tr><td><br>{2}<br></td></tr></table><br>"
-                                    , fld.Name
-                                    , ifo.Name
+                                    , clsUtility.EncodeAsHTML(fld.Name)
+                                    , clsUtility.EncodeAsHTML(ifo.Name)
                                     , ifo.ExtendedResultsAsHTML()
                                     ));
                             }
@@ -393,8 +392,8 @@ namespace iValidator.Core.Informatica
                             if (ifo.ExtendedResult != RuleLevelEnum.None && ifo != infObject)
                             {
                                 sbReturn.Append(string.Format("<br><table style='width:800px'><tr><th class='h2'>{0} \\ Task \\ {1}</th></tr><tr><td><br>{2}<br></td></tr></table><br>"
-                                    , fld.Name
-                                    , ifo.Name
+                                    , clsUtility.EncodeAsHTML(fld.Name)
+                                    , clsUtility.EncodeAsHTML(ifo.Name)
                                     , ifo.ExtendedResultsAsHTML()
                                     ));
                             }
@@ -404,8 +403,8 @@ namespace iValidator.Core.Informatica
                             if (ifo.ExtendedResult != RuleLevelEnum.None && ifo != infObject)
                             {
                                 sbReturn.Append(string.Format("<br><table style='width:800px'><tr><th class='h2'>{0} \\ Session \\ {1}</th></tr><tr><td><br>{2}<br></td></tr></table><br>"
-                                    , fld.Name
-                                    , ifo.Name
+                                    , clsUtility.EncodeAsHTML(fld.Name)
+                                    , clsUtility.EncodeAsHTML(ifo.Name)
                                     , ifo.ExtendedResultsAsHTML()
                                     ));
                             }
@@ -415,8 +414,8 @@ namespace iValidator.Core.Informatica
                             if (ifo.ExtendedResult != RuleLevelEnum.None && ifo != infObject)
                             {
                                 sbReturn.Append(string.Format("<br><table style='width:800px'><tr><th class='h2'>{0} \\ Workflow \\ {1}</th></tr><tr><td><br>{2}<br></td></tr></table><br>"
-                                    , fld.Name
-                                    , ifo.Name
+                                    , clsUtility.EncodeAsHTML(fld.Name)
+                                    , clsUtility.EncodeAsHTML(ifo.Name)
                                     , ifo.ExtendedResultsAsHTML()
                                     ));
                             }

@@ -17,9 +17,9 @@ namespace iValidator.Core.Informatica
         public string ExpressionDisplay(int groupCount)
         {
             // Longer expressions are cut more when there are more groups. For example, a
-            // groupCount of 5 gives 1536 / 3 = 512 characters before " ..." is appended. The
-            // result depends on groupCount being above 2.
-            var maxLength = 1536 / (groupCount - 2);
+            // groupCount of 5 gives 1536 / 3 = 512 characters before " ..." is appended. Two
+            // groups or fewer give the full 1536.
+            var maxLength = 1536 / Math.Max(groupCount - 2, 1);
             if(Expression.Length > maxLength) { return string.Format("{0} ...", Expression.Substring(0, maxLength)); }
             return Expression;
         }

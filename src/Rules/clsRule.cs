@@ -332,7 +332,7 @@ namespace iValidator.Core.Rules
 
                             while (mMsg.Success)
                             {
-                                macroValue      = macroValue.Replace(mMsg.Value, xndContext.SelectSingleNode(mMsg.Value.Trim(_macroTrimChars)).Value);
+                                macroValue      = macroValue.Replace(mMsg.Value, Regex.Escape(xndContext.SelectSingleNode(mMsg.Value.Trim(_macroTrimChars)).Value));
                                 mMsg            = _macroRegex.Match(macroValue);
                             }
 
