@@ -201,54 +201,54 @@ namespace iValidator.Core.Informatica
             {
                 // SortedList orders instances by their display label and throws if two instances
                 // share the same label.
-                var alpha = new SortedList<string, clsInfInstance>();
-                var beta = new List<string>();
+                var sortedInstances = new SortedList<string, clsInfInstance>();
+                var addedKeys = new List<string>();
                 foreach (clsInfInstance inst in ((clsInfMapping)_infObject).Instances.Values)
                 {
-                    alpha.Add(string.Format("{0}: {1}", inst.TypeAbbreviation, inst.Name), inst);
+                    sortedInstances.Add(string.Format("{0}: {1}", inst.TypeAbbreviation, inst.Name), inst);
                 }
                 // The mapping's instances are shown in flow order: sources first, then source
                 // qualifiers, then everything except targets, and finally the remaining targets.
                 // Within each pass the order is alphabetical.
-                foreach (clsInfInstance inst in alpha.Values)
+                foreach (clsInfInstance inst in sortedInstances.Values)
                 {
                     if (inst.AssociatedObject.BaseObject.ObjectType == ObjectTypeEnum.Source)
                     {
                         // Nodes.Add is used instead of InsertSortedNode so that the flow order
                         // built above is preserved.
                         Nodes.Add(new clsTreeNodeObject(inst, false));
-                        // beta records what has already been added, keyed by
+                        // addedKeys records what has already been added, keyed by
                         // TransformationTypeDotName. Later passes skip those entries, so each key
                         // appears only once.
-                        beta.Add(inst.TransformationTypeDotName);
+                        addedKeys.Add(inst.TransformationTypeDotName);
                     }
                 }
-                foreach (clsInfInstance inst in alpha.Values)
+                foreach (clsInfInstance inst in sortedInstances.Values)
                 {
                     if (inst.AssociatedObject.BaseObject.ObjectType == ObjectTypeEnum.Transformation)
                     {
                         if (((clsInfTransformation)inst.AssociatedObject.BaseObject).TransformationType.ToString().ToLower().Contains("sourcequalifier"))
                         {
                             Nodes.Add(new clsTreeNodeObject(inst, false));
-                            beta.Add(inst.TransformationTypeDotName);
+                            addedKeys.Add(inst.TransformationTypeDotName);
                         }
                     }
                 }
-                foreach (clsInfInstance inst in alpha.Values)
+                foreach (clsInfInstance inst in sortedInstances.Values)
                 {
                     // Targets are held back here so that they end up last.
-                    if (!beta.Contains(inst.TransformationTypeDotName) && inst.AssociatedObject.BaseObject.ObjectType != ObjectTypeEnum.Target)
+                    if (!addedKeys.Contains(inst.TransformationTypeDotName) && inst.AssociatedObject.BaseObject.ObjectType != ObjectTypeEnum.Target)
                     {
                         Nodes.Add(new clsTreeNodeObject(inst, false));
-                        beta.Add(inst.TransformationTypeDotName);
+                        addedKeys.Add(inst.TransformationTypeDotName);
                     }
                 }
-                foreach (clsInfInstance inst in alpha.Values)
+                foreach (clsInfInstance inst in sortedInstances.Values)
                 {
-                    if (!beta.Contains(inst.TransformationTypeDotName))
+                    if (!addedKeys.Contains(inst.TransformationTypeDotName))
                     {
                         Nodes.Add(new clsTreeNodeObject(inst, false));
-                        beta.Add(inst.TransformationTypeDotName);
+                        addedKeys.Add(inst.TransformationTypeDotName);
                     }
                 }
             }
@@ -262,16 +262,16 @@ namespace iValidator.Core.Informatica
 
                 if (((clsInfSession)_infObject).SessTransformationInsts.Count > 0)
                 {
-                    var set2 = Nodes.Add("session transform instances");
-                    set2.ImageKey = "IconInformaticaFolder";
-                    set2.SelectedImageKey = set2.ImageKey;
+                    var groupNode = Nodes.Add("session transform instances");
+                    groupNode.ImageKey = "IconInformaticaFolder";
+                    groupNode.SelectedImageKey = groupNode.ImageKey;
                     foreach (var sessTransInst in ((clsInfSession)_infObject).SessTransformationInsts.Values)
                     {
-                        var alpha = new clsTreeNodeObject(sessTransInst, false);
-                        clsUtility.InsertSortedNode(set2.Nodes, alpha);
+                        var instanceNode = new clsTreeNodeObject(sessTransInst, false);
+                        clsUtility.InsertSortedNode(groupNode.Nodes, instanceNode);
                         // A session extension is shown nested under its transformation instance
                         // rather than as a sibling.
-                        if (sessTransInst.SessionExtension != null) { alpha.Nodes.Add(new clsTreeNodeObject(sessTransInst.SessionExtension, false)); }
+                        if (sessTransInst.SessionExtension != null) { instanceNode.Nodes.Add(new clsTreeNodeObject(sessTransInst.SessionExtension, false)); }
                     }
 
                 }
@@ -290,14 +290,14 @@ namespace iValidator.Core.Informatica
 
                     if (((clsInfSession)taskInst.AssociatedObject).SessTransformationInsts.Count > 0)
                     {
-                        var set3 = Nodes.Add("session transform instances");
-                        set3.ImageKey = "IconInformaticaFolder";
-                        set3.SelectedImageKey = set3.ImageKey;
+                        var groupNode = Nodes.Add("session transform instances");
+                        groupNode.ImageKey = "IconInformaticaFolder";
+                        groupNode.SelectedImageKey = groupNode.ImageKey;
                         foreach (var sessTransInst in ((clsInfSession)taskInst.AssociatedObject).SessTransformationInsts.Values)
                         {
-                            var alpha = new clsTreeNodeObject(sessTransInst, false);
-                            clsUtility.InsertSortedNode(set3.Nodes, alpha);
-                            if (sessTransInst.SessionExtension != null) { alpha.Nodes.Add(new clsTreeNodeObject(sessTransInst.SessionExtension, false)); }
+                            var instanceNode = new clsTreeNodeObject(sessTransInst, false);
+                            clsUtility.InsertSortedNode(groupNode.Nodes, instanceNode);
+                            if (sessTransInst.SessionExtension != null) { instanceNode.Nodes.Add(new clsTreeNodeObject(sessTransInst.SessionExtension, false)); }
                         }
                     }
                 }
