@@ -244,7 +244,7 @@ namespace iValidator.Core
 
         public static int MeasureStringHeight(string text, Font font)
         {
-            int width = 0;
+            int height = 0;
 
             if (text.Trim().Length > 0)
             {
@@ -252,12 +252,12 @@ namespace iValidator.Core
                 {
                     using (Graphics gph = Graphics.FromImage(bmp))
                     {
-                        width = (int)gph.MeasureString(text, font).Height;
+                        height = (int)gph.MeasureString(text, font).Height;
                     }
                 }
             }
 
-            return width;
+            return height;
         }
 
         /// <summary>

@@ -260,9 +260,8 @@ namespace iValidator.Core
 
                 
                 cmdlet                        = string.Empty;
-                // Despite its name, this is a directory, ExportPath\RepositoryService, and every
-                // export file is written beneath it.
-                string exportFile             = string.Format("{0}\\{1}", _usrExportInfo.ExportPath, _usrRepositoryInfo.RepositoryService);
+                // ExportPath\RepositoryService; every export file is written beneath it.
+                string repositoryExportPath   = string.Format("{0}\\{1}", _usrExportInfo.ExportPath, _usrRepositoryInfo.RepositoryService);
                 string exportObjectType       = string.Empty;
                 string exportPath             = string.Empty;
                 string exportArgumentType     = string.Empty;
@@ -277,7 +276,7 @@ namespace iValidator.Core
 
                     usrUpdateOutput(string.Format("exporting folder {0}\n\n", _usrExportInfo.ExportEntireFolderName), false);
 
-                    exportPath = string.Format("{0}\\{1}", exportFile, _usrExportInfo.ExportEntireFolderName);
+                    exportPath = string.Format("{0}\\{1}", repositoryExportPath, _usrExportInfo.ExportEntireFolderName);
 
                     if (!Directory.Exists(exportPath))
                     {
@@ -353,21 +352,21 @@ namespace iValidator.Core
                         {
                             exportObjectType    = "source";
                             exportArgumentType  = "-t \"source\"";
-                            exportPath          = string.Format("{0}\\{1}\\Sources", exportFile, i.ObjectFolder);
+                            exportPath          = string.Format("{0}\\{1}\\Sources", repositoryExportPath, i.ObjectFolder);
                             i.ExportFile        = string.Format("{0}\\{1}.xml", exportPath, i.ObjectName);
                         }
                         else if (i.ObjectType.Equals("target"))
                         {
                             exportObjectType    = "target";
                             exportArgumentType  = string.Empty;
-                            exportPath          = string.Format("{0}\\{1}\\Targets", exportFile, i.ObjectFolder);
+                            exportPath          = string.Format("{0}\\{1}\\Targets", repositoryExportPath, i.ObjectFolder);
                             i.ExportFile        = string.Format("{0}\\{1}.xml", exportPath, i.ObjectName);
                         }
                         else if (i.ObjectType.Equals("udf"))
                         {
                             exportObjectType    = "user defined function";
                             exportArgumentType  = string.Empty;
-                            exportPath          = string.Format("{0}\\{1}\\UDFs", exportFile, i.ObjectFolder);
+                            exportPath          = string.Format("{0}\\{1}\\UDFs", repositoryExportPath, i.ObjectFolder);
                             i.ExportFile        = string.Format("{0}\\{1}.xml", exportPath, i.ObjectName);
                         }
                         else if (i.ObjectType.StartsWith("transform"))
@@ -379,35 +378,35 @@ namespace iValidator.Core
                             exportObjectType    = "transformation";
                             exportArgumentType  = string.Format("-t \"{0}\"",
                                                                 i.ObjectType.Substring(i.ObjectType.IndexOf('.') + 1).Replace(" ", "_"));
-                            exportPath          = string.Format("{0}\\{1}\\Transformations", exportFile, i.ObjectFolder);
+                            exportPath          = string.Format("{0}\\{1}\\Transformations", repositoryExportPath, i.ObjectFolder);
                             i.ExportFile        = string.Format("{0}\\{1}.xml", exportPath, i.ObjectName);
                         }
                         else if (i.ObjectType.Equals("mapplet"))
                         {
                             exportObjectType    = "mapplet";
                             exportArgumentType  = string.Empty;
-                            exportPath          = string.Format("{0}\\{1}\\Mapplets", exportFile, i.ObjectFolder);
+                            exportPath          = string.Format("{0}\\{1}\\Mapplets", repositoryExportPath, i.ObjectFolder);
                             i.ExportFile        = string.Format("{0}\\{1}.xml", exportPath, i.ObjectName);
                         }
                         else if (i.ObjectType.Equals("mapping"))
                         {
                             exportObjectType    = "mapping";
                             exportArgumentType  = string.Empty;
-                            exportPath          = string.Format("{0}\\{1}\\Mappings", exportFile, i.ObjectFolder);
+                            exportPath          = string.Format("{0}\\{1}\\Mappings", repositoryExportPath, i.ObjectFolder);
                             i.ExportFile        = string.Format("{0}\\{1}.xml", exportPath, i.ObjectName);
                         }
                         else if (i.ObjectType.Equals("session"))
                         {
                             exportObjectType    = "session";
                             exportArgumentType  = string.Empty;
-                            exportPath          = string.Format("{0}\\{1}\\Sessions", exportFile, i.ObjectFolder);
+                            exportPath          = string.Format("{0}\\{1}\\Sessions", repositoryExportPath, i.ObjectFolder);
                             i.ExportFile        = string.Format("{0}\\{1}.xml", exportPath, i.ObjectName);
                         }
                         else if (i.ObjectType.Equals("workflow"))
                         {
                             exportObjectType    = "workflow";
                             exportArgumentType  = string.Empty;
-                            exportPath          = string.Format("{0}\\{1}\\Workflows", exportFile, i.ObjectFolder);
+                            exportPath          = string.Format("{0}\\{1}\\Workflows", repositoryExportPath, i.ObjectFolder);
                             i.ExportFile        = string.Format("{0}\\{1}.xml", exportPath, i.ObjectName);
                         }
                         else if (i.ObjectType.StartsWith("task"))
@@ -415,7 +414,7 @@ namespace iValidator.Core
                             exportObjectType    = "task";
                             exportArgumentType  = string.Format("-t \"{0}\"",
                                                                 i.ObjectType.Substring(i.ObjectType.IndexOf('.') + 1).Replace(" ", "_"));
-                            exportPath          = string.Format("{0}\\{1}\\Tasks", exportFile, i.ObjectFolder);
+                            exportPath          = string.Format("{0}\\{1}\\Tasks", repositoryExportPath, i.ObjectFolder);
                             i.ExportFile        = string.Format("{0}\\{1}.xml", exportPath, i.ObjectName);
                         }
 

@@ -439,53 +439,53 @@ namespace iValidator.Core.Informatica
         {
             get
             {
-                List<string> depx = new List<string>();
+                List<string> dependencies = new List<string>();
 
                 // -- reusable instances
                 foreach (clsInfInstance inst in this.Instances.Values)
                     if (inst.IsReusable)
                     {
-                        clsInfObjectBase ibase;
+                        clsInfObjectBase baseObject;
                         if (inst.AssociatedObject.IsShortCut)
-                            ibase = inst.AssociatedObject.BaseObject;
+                            baseObject = inst.AssociatedObject.BaseObject;
                         else
-                            ibase = inst.AssociatedObject;
+                            baseObject = inst.AssociatedObject;
 
                         string key = string.Empty;
-                        if (ibase is clsInfSource)
+                        if (baseObject is clsInfSource)
                         {
-                            clsInfSource src = (clsInfSource)ibase;
+                            clsInfSource src = (clsInfSource)baseObject;
                             key = string.Format("{0}.source.{1}:{2}\n", src.FolderName, src.DbdName, src.NameNoDbd);
                         }
-                        else if (ibase is clsInfTarget)
+                        else if (baseObject is clsInfTarget)
                         {
-                            clsInfTarget tgt = (clsInfTarget)ibase;
+                            clsInfTarget tgt = (clsInfTarget)baseObject;
                             key = string.Format("{0}.target.{1}\n", tgt.FolderName, tgt.Name);
                         }
-                        else if (ibase is clsInfMapping)
+                        else if (baseObject is clsInfMapping)
                         {
-                            clsInfMapping map = (clsInfMapping)ibase;
+                            clsInfMapping map = (clsInfMapping)baseObject;
                             key = string.Format("{0}.mapplet.{1}\n", map.FolderName, map.Name);
                         }
-                        else if (ibase is clsInfTransformation)
+                        else if (baseObject is clsInfTransformation)
                         {
-                            clsInfTransformation xform = (clsInfTransformation)ibase;
+                            clsInfTransformation xform = (clsInfTransformation)baseObject;
                             key = string.Format("{0}.transformation.{1}:{2}\n", xform.FolderName, xform.TypeExportString, xform.Name);
 
                         }
 
-                        if (key.Length > 0 && !depx.Contains(key))
-                            depx.Add(key);
+                        if (key.Length > 0 && !dependencies.Contains(key))
+                            dependencies.Add(key);
                     }
 
                 // -- sort the dependencies
-                depx.Sort();
+                dependencies.Sort();
 
                 // -- string buffer for concatenation
                 StringBuilder sb = new StringBuilder();
 
                 // -- append to the string buffer
-                foreach (string key in depx)
+                foreach (string key in dependencies)
                     sb.Append(key);
 
                 // -- make a string

@@ -157,9 +157,9 @@ namespace iValidator.Core.Informatica
                 foreach (clsInfSessTransformationInst tInst in SessTransformationInsts.Values)
                 {
                     //--------------------------------------------
-                    // Add-On Wigit Details
+                    // Add-On Widget Details
                     //--------------------------------------------
-                    StringBuilder ball = new StringBuilder();
+                    StringBuilder detailPart = new StringBuilder();
 
                     //--------------------------------------------
                     // Transformation Details
@@ -203,9 +203,8 @@ namespace iValidator.Core.Informatica
 
                     }
 
-                    // The first builder is replaced immediately below; every section starts from
-                    // an empty builder.
-                    StringBuilder attribs = new StringBuilder();
+                    // Every section starts from an empty builder.
+                    StringBuilder attribs;
 
                     //-------------------------------------------
                     // Properties
@@ -217,7 +216,7 @@ namespace iValidator.Core.Informatica
                             prop.Key.Replace(" ", "&nbsp;"), clsUtility.EncodeAsHTML(prop.Value)));
 
                     if (attribs.Length > 0)
-                        ball.Append(attribs);
+                        detailPart.Append(attribs);
 
                     //-------------------------------------------
                     // Session Extension Node Properties
@@ -239,11 +238,11 @@ namespace iValidator.Core.Informatica
 
                     // A blank line only separates two non-empty sections, so an instance with just
                     // one section gets no leading gap.
-                    if (ball.Length>0 && attribs.Length>0)
-                        ball.Append("<br>");
+                    if (detailPart.Length>0 && attribs.Length>0)
+                        detailPart.Append("<br>");
 
                     if (attribs.Length > 0)
-                        ball.Append(attribs);
+                        detailPart.Append(attribs);
 
                     if (tInst.SessionExtension != null)
                     {
@@ -256,11 +255,11 @@ namespace iValidator.Core.Informatica
                             attribs.Append(String.Format("{0}&nbsp;=&nbsp;<font color='green'>{1}</font><br>",
                                 att.Name.Replace(" ", "&nbsp;"), clsUtility.EncodeAsHTML(att.Value)));
 
-                        if (ball.Length > 0 && attribs.Length > 0)
-                            ball.Append("<br><u>session extension attributes</u><br>");
+                        if (detailPart.Length > 0 && attribs.Length > 0)
+                            detailPart.Append("<br><u>session extension attributes</u><br>");
 
                         if (attribs.Length > 0)
-                            ball.Append(attribs);
+                            detailPart.Append(attribs);
 
                         //-------------------------------------------
                         // Session Extension Properties
@@ -271,11 +270,11 @@ namespace iValidator.Core.Informatica
                             attribs.Append(String.Format("{0}&nbsp;=&nbsp;<font color='green'>{1}</font><br>",
                                 prop.Key.Replace(" ", "&nbsp;"), clsUtility.EncodeAsHTML(prop.Value)));
 
-                        if (ball.Length > 0 && attribs.Length > 0)
-                            ball.Append("<br><u>session extension properties</u><br>");
+                        if (detailPart.Length > 0 && attribs.Length > 0)
+                            detailPart.Append("<br><u>session extension properties</u><br>");
 
                         if (attribs.Length > 0)
-                            ball.Append(attribs);
+                            detailPart.Append(attribs);
 
                         //-------------------------------------------
                         // Session Extension Node Properties
@@ -293,11 +292,11 @@ namespace iValidator.Core.Informatica
                             }
                         }
 
-                        if (ball.Length > 0 && attribs.Length > 0)
-                            ball.Append("<br><u>session extension other</u><br>");
+                        if (detailPart.Length > 0 && attribs.Length > 0)
+                            detailPart.Append("<br><u>session extension other</u><br>");
 
                         if (attribs.Length > 0)
-                            ball.Append(attribs);
+                            detailPart.Append(attribs);
                     }
 
                     // The rank sorts rows as source definitions, source qualifiers, other
@@ -322,7 +321,7 @@ namespace iValidator.Core.Informatica
                     sorted.Add(String.Format("{0}.{1}.{2}", transType, tInst.TransformationType, tInst.SInstanceName),
                         String.Format("<tr><td>{0}</td><td>{1}</td><td>{2}</td></tr>\n",
                         clsUtility.EncodeAsHTML(tInst.TransformationType).Replace(" ", "<br>"), 
-                        transPart, ball));
+                        transPart, detailPart));
                 }
 
                 sb.Append("<br><font color='purple'><strong>session transformation instances</strong></font><br>\n");

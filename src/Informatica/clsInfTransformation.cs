@@ -430,7 +430,7 @@ namespace iValidator.Core.Informatica
         {
             get
             {
-                var sbpStuff = new StringBuilder();
+                var sbpHTML = new StringBuilder();
 
                 var sbpProperties = new StringBuilder();
 
@@ -455,35 +455,35 @@ namespace iValidator.Core.Informatica
 
                 if (sbpProperties.Length > 0)
                 {
-                    sbpStuff.Append(string.Format("<table>\n<tr><th>properties</th><th>&nbsp;</th></tr>\n{0}\n</table>\n<br>\n", sbpProperties));
+                    sbpHTML.Append(string.Format("<table>\n<tr><th>properties</th><th>&nbsp;</th></tr>\n{0}\n</table>\n<br>\n", sbpProperties));
                 }
 
                 if (tBase.TransformationType == TransformationTypeEnum.Router)
                 {
-                    sbpStuff.Append("<table><tr><th>router groups</th><th>&nbsp;</th></tr>\n");
+                    sbpHTML.Append("<table><tr><th>router groups</th><th>&nbsp;</th></tr>\n");
                     foreach (clsInfTransformationGroup group in tBase.TransformGroups.Values)
                     {
                         if (!group.Type.Equals("INPUT") && !group.Type.Equals("OUTPUT/DEFAULT"))
                         {
-                            sbpStuff.Append(string.Format("<tr><td>{0}</td><td>{1}</td></tr>\n", clsUtility.EncodeAsHTML(group.Name), clsUtility.EncodeAsHTML(group.Expression)));
+                            sbpHTML.Append(string.Format("<tr><td>{0}</td><td>{1}</td></tr>\n", clsUtility.EncodeAsHTML(group.Name), clsUtility.EncodeAsHTML(group.Expression)));
                         }
                     }
-                    sbpStuff.Append("</table>\n<br>\n");
+                    sbpHTML.Append("</table>\n<br>\n");
                 }
                 else if (tBase.TransformationType == TransformationTypeEnum.CustomTransformation && tBase.Type2.Equals("Union Transformation"))
                 {
-                    sbpStuff.Append("<table><tr><th>union groups</th></tr>\n");
+                    sbpHTML.Append("<table><tr><th>union groups</th></tr>\n");
                     foreach (clsInfTransformationGroup group in tBase.TransformGroups.Values)
                     {
                         if (!group.Name.Equals("OUTPUT"))
                         {
-                            sbpStuff.Append(string.Format("<tr><td>{0}</td></tr>\n", clsUtility.EncodeAsHTML(group.Name), clsUtility.EncodeAsHTML(group.Expression)));
+                            sbpHTML.Append(string.Format("<tr><td>{0}</td></tr>\n", clsUtility.EncodeAsHTML(group.Name), clsUtility.EncodeAsHTML(group.Expression)));
                         }
                     }
-                    sbpStuff.Append("</table>\n<br>\n");
+                    sbpHTML.Append("</table>\n<br>\n");
                 }
 
-                return sbpStuff.ToString();
+                return sbpHTML.ToString();
             }
         }
 
@@ -492,7 +492,7 @@ namespace iValidator.Core.Informatica
             get
             {
                 var sbpResults = new StringBuilder();
-                var sbpStuff = new StringBuilder();
+                var sbpHTML = new StringBuilder();
 
                 // Shortcuts get their own header; the base header below is added as well whenever
                 // the target is reusable.
