@@ -76,7 +76,7 @@ namespace iValidator.Core
 			try
 			{
 				_settingsCon.Open();
-				ta = (IDbTransaction)_settingsCon.BeginTransaction();
+				ta = _settingsCon.BeginTransaction();
 				foreach (string sql in _sqlStatements)
 				{
 					_settingsCmd.CommandText = sql;
@@ -107,7 +107,6 @@ namespace iValidator.Core
 					_settingsCon.Open();
 					isOpenConnection = true;
 
-					ds = new DataSet();
 					da.Fill(ds);
 
 					// Only the first result table is returned; a statement that yields no table
@@ -230,13 +229,13 @@ namespace iValidator.Core
 		#region Main Form
 		public static bool Application_ShowAboutFormAtStartup 
 		{
-			get{return (bool)GetValueBoolean("Application_ShowAboutFormAtStartup", true);}
+			get{return GetValueBoolean("Application_ShowAboutFormAtStartup", true);}
 			set{SetValueBoolean("Application_ShowAboutFormAtStartup", value);}
 		}
 
 		public static string Application_ExecutableTimestamp 
 		{
-			get{return (string)GetValue("Application_ExecutableTimestamp", string.Empty);}
+			get{return GetValue("Application_ExecutableTimestamp", string.Empty);}
 			set{SetValue("Application_ExecutableTimestamp", value);}
 		}
 
@@ -291,42 +290,42 @@ namespace iValidator.Core
 
 		public static string Application_ExportFolder 
 		{
-			get{return (string)GetValue("Application_ExportFolder", string.Empty);}
+			get{return GetValue("Application_ExportFolder", string.Empty);}
 			set{SetValue("Application_ExportFolder", value);}
 		}
 
 		public static string Application_DiagramFolder 
 		{
-			get{return (string)GetValue("Application_DiagramFolder", string.Empty);}
+			get{return GetValue("Application_DiagramFolder", string.Empty);}
 			set{SetValue("Application_DiagramFolder", value);}
 		}
 
 		public static string Application_OpenFileFolder
 		{
-			get{return (string)GetValue("Application_OpenFileFolder", string.Empty);}
+			get{return GetValue("Application_OpenFileFolder", string.Empty);}
 			set{SetValue("Application_OpenFileFolder", value);}
 		}
 
 		public static string Application_SelectionFolder 
 		{
-			get{return (string)GetValue("Application_SelectionFolder", string.Empty);}
+			get{return GetValue("Application_SelectionFolder", string.Empty);}
 			set{SetValue("Application_SelectionFolder", value);}
 		}
 
 		public static string Application_LastSaveFileFolder 
 		{
-			get{return (string)GetValue("Application_LastSaveFileFolder", string.Empty);}
+			get{return GetValue("Application_LastSaveFileFolder", string.Empty);}
 			set{SetValue("Application_LastSaveFileFolder", value);}
 		}
 		public static string Application_OpenFolderHistory 
 		{
-			get{return (string)GetValue("Application_OpenFolderHistory", string.Empty);}
+			get{return GetValue("Application_OpenFolderHistory", string.Empty);}
 			set{SetValue("Application_OpenFolderHistory", value);}
 		}
 
 		public static string Application_OpenFolderLastSelectionPath
 		{
-			get{return (string)GetValue("Application_OpenFolderLastSelectionPath", string.Empty);}
+			get{return GetValue("Application_OpenFolderLastSelectionPath", string.Empty);}
 			set{SetValue("Application_OpenFolderLastSelectionPath", value);}
 		}
 
@@ -347,38 +346,38 @@ namespace iValidator.Core
 
 		public static string Application_CopySpecialFormat 
 		{
-			get{return (string)GetValue("Application_CopySpecialFormat", "HTML");}
+			get{return GetValue("Application_CopySpecialFormat", "HTML");}
 			set{SetValue("Application_CopySpecialFormat", value);}
 		}
 
 		public static decimal Application_CopySpecialFixedWidthWrapLength 
 		{
 			// Default wrap length is 40.
-			get{return (decimal)GetValueDecimal("Application_CopySpecialFixedWidthWrapLength", 40);}
+			get{return GetValueDecimal("Application_CopySpecialFixedWidthWrapLength", 40);}
 			set{SetValueDecimal("Application_CopySpecialFixedWidthWrapLength", value);}
 		}
 
 		public static bool Application_CopySpecialFixedWidthIsWrapColumnText 
 		{
-			get{return (bool)GetValueBoolean("Application_CopySpecialFixedWidthIsWrapColumnText", false);}
+			get{return GetValueBoolean("Application_CopySpecialFixedWidthIsWrapColumnText", false);}
 			set{SetValueBoolean("Application_CopySpecialFixedWidthIsWrapColumnText", value);}
 		}
 
 		public static bool Application_CopySpecialFixedWidthIsColumnDividers 
 		{
-			get{return (bool)GetValueBoolean("Application_CopySpecialFixedWidthIsColumnDividers", false);}
+			get{return GetValueBoolean("Application_CopySpecialFixedWidthIsColumnDividers", false);}
 			set{SetValueBoolean("Application_CopySpecialFixedWidthIsColumnDividers", value);}
 		}
 
 		public static bool Application_CopySpecialFixedWidthIsRowDividers 
 		{
-			get{return (bool)GetValueBoolean("Application_CopySpecialFixedWidthIsRowDividers", false);}
+			get{return GetValueBoolean("Application_CopySpecialFixedWidthIsRowDividers", false);}
 			set{SetValueBoolean("Application_CopySpecialFixedWidthIsRowDividers", value);}
 		}
 
 		public static bool Application_CopySpecialFixedWidthIsRowNumbers 
 		{
-			get{return (bool)GetValueBoolean("Application_CopySpecialFixedWidthIsRowNumbers", false);}
+			get{return GetValueBoolean("Application_CopySpecialFixedWidthIsRowNumbers", false);}
 			set{SetValueBoolean("Application_CopySpecialFixedWidthIsRowNumbers", value);}
 		}
 
@@ -392,17 +391,17 @@ namespace iValidator.Core
 		public static int Form_frmSelectInstancePorts_Width
 		{
 			// Stored keys drop the "Form_" prefix that the property names carry.
-			get{return (int)GetValueInteger("frmSelectInstancePorts_Width", 650);}
+			get{return GetValueInteger("frmSelectInstancePorts_Width", 650);}
 			set{SetValueInteger("frmSelectInstancePorts_Width", value);}
 		}
 		public static int Form_frmSelectInstancePorts_Height
 		{
-			get{return (int)GetValueInteger("frmSelectInstancePorts_Height", 600);}
+			get{return GetValueInteger("frmSelectInstancePorts_Height", 600);}
 			set{SetValueInteger("frmSelectInstancePorts_Height", value);}
 		}
 		public static int Form_frmSelectInstancePorts_pnlLeft_Width
 		{
-			get{return (int)GetValueInteger("frmSelectInstancePorts_pnlLeft_Width", 350);}
+			get{return GetValueInteger("frmSelectInstancePorts_pnlLeft_Width", 350);}
 			set{SetValueInteger("frmSelectInstancePorts_pnlLeft_Width", value);}
 		}
 

@@ -591,7 +591,7 @@ namespace iValidator.Core
                 // it is "000 ", so row 7 prints as "007 " and every number has the same width. The
                 // blank margin used for other lines is built to the same width.
                 rowLeftMargin = new string('0', this.Rows.Count.ToString().Length) + " ";
-                RowDataLeftMargin = "" + "".PadRight(this.Rows.Count.ToString().Length + 1);
+                RowDataLeftMargin = "".PadRight(this.Rows.Count.ToString().Length + 1);
             }
 
             //Get extremes of coordinates in grid of selected cells.

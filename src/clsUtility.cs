@@ -41,12 +41,7 @@ namespace iValidator.Core
             DataTable dtbDetail = null;
             DataRow drwDetail = null;
 
-            DataSet dstDetail = null;
-
-            if (dstDetail == null)
-            {
-                dstDetail = new DataSet();
-            }
+            DataSet dstDetail = new DataSet();
 
             dtbDetail = new DataTable(xndElement.Name);
             dstDetail.Tables.Add(dtbDetail);

@@ -147,7 +147,6 @@ namespace iValidator.Core.Informatica
 
                 //get first object in order (exports are sorted by type)
                 int count = 0;
-                count = 0;
                 // Object types are checked in a fixed priority order: workflows, sessions,
                 // mappings, mapplets, sources, targets and then UDFs. The first type that has
                 // exactly one non-shortcut object supplies the primary object, while two or more
