@@ -421,8 +421,8 @@ namespace iValidator.Core
 
                     foreach (DataRow drObjects in dtObjectsAll.Rows)
                     {
-                        // Column 2 is the name once sort_order has been removed.
-                        string objectName = drObjects[2].ToString();
+                        // The name column lines up with the grid's once sort_order has been removed.
+                        string objectName = drObjects[_COL_NAME].ToString();
                         if (reFilter.Match(objectName).Success)
                         {
                             dtObjects.Rows.Add(drObjects.ItemArray);
