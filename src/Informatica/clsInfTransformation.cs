@@ -492,7 +492,6 @@ namespace iValidator.Core.Informatica
             get
             {
                 var sbpResults = new StringBuilder();
-                var sbpHTML = new StringBuilder();
 
                 // Shortcuts get their own header; the base header below is added as well whenever
                 // the target is reusable.
